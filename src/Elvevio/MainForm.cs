@@ -1,0 +1,13 @@
+using System.Windows.Forms;
+
+namespace Elvevio {
+	public class MainForm	{
+		private void InitializeComponent()
+		{
+		}
+
+		public MainForm()
+		{
+		}
+	}
+}
