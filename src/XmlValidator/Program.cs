@@ -34,7 +34,7 @@ namespace XmlValidator
         {
             get
             {
-                return Path.GetDirectoryName( Assembly.GetExecutingAssembly().Location );
+                return Path.GetDirectoryName( new Uri( Assembly.GetExecutingAssembly().CodeBase ).LocalPath );
             }
         }
 

@@ -296,7 +296,6 @@ namespace Prisano.Tools.XmlValidator
                     XmlReader validatingRdr = new XmlValidatingReader(inputXmlTextBox.Text, XmlNodeType.Document, null);
                     XmlValidatingReader vReader = (XmlValidatingReader)validatingRdr;
 
-                    vReader.XmlResolver = null;
                     vReader.ValidationType = ValidationType.Schema;
 
                     // Build collection of schema, we could read only the stuff that

@@ -1,0 +1,41 @@
+using System.Windows.Forms;
+using Prisano.Tools.XmlValidator;
+using Xunit;
+
+public class PrisanoTests
+{
+    const string Schema = "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'><xs:element name='n' type='xs:int'/></xs:schema>";
+
+    [Fact]
+    public void P1_P5_ImportSelectValidateAndReset()
+    {
+        using (var form = new MainForm())
+        {
+            form.Show();
+            Assert.Equal("XML Validator", form.Text);
+            var xml = Ui.TempFile("p.xml", "<n>12</n>");
+            var xsd = Ui.TempFile("p.xsd", Schema);
+            var input = Ui.Get<TextBox>(form, "inputXmlTextBox");
+            var result = Ui.Get<TextBox>(form, "resultTextBox");
+
+            Ui.Modal(() => Ui.Get<Button>(form, "importButton").PerformClick(), Ui.File(xml));
+            Assert.Equal("<n>12</n>", input.Text);
+            Ui.Modal(() => Ui.Get<Button>(form, "selectSchemaButton").PerformClick(), Ui.File(xsd));
+            Assert.Equal(xsd, Ui.Get<TextBox>(form, "xmlSchemaFileTextBox").Text);
+
+            Ui.Get<Button>(form, "validateButton").PerformClick();
+            Assert.Equal("Document is valid :o)", result.Text);
+
+            input.Text = "<n>twelve</n>";
+            Ui.Get<Button>(form, "validateButton").PerformClick();
+            Assert.StartsWith("Document is NOT VALID:", result.Text);
+            Assert.Contains("invalid value", result.Text);
+
+            Ui.Get<Button>(form, "resetFormButton").PerformClick();
+            Assert.Equal("", input.Text + result.Text + Ui.Get<TextBox>(form, "xmlSchemaFileTextBox").Text);
+
+            var texts = Ui.Modal(() => Ui.Get<Button>(form, "validateButton").PerformClick());
+            Assert.Equal(new[] { "You must provide, an XML document and a Schema to proceed with validation" }, texts);
+        }
+    }
+}
