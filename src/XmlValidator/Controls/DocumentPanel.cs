@@ -470,7 +470,7 @@ namespace XmlValidator.Controls
 				m_iLastFindPosition = m_txtDocument.Find (
 					searchFilters.TextToFind, position, endPosition, findFlags
 				);
-				if (m_iLastFindPosition > 0) {
+				if (m_iLastFindPosition >= 0) {
 					m_txtDocument.Focus ();
 					m_txtDocument.SelectionStart = m_iLastFindPosition;
 					m_txtDocument.SelectionLength = searchFilters.TextToFind.Length;
@@ -478,7 +478,7 @@ namespace XmlValidator.Controls
 					this.FindReplaceText (searchFilters); //If not found from current position, try from begining of text (first time only)
 				}
 
-				if (m_iLastFindPosition > 0) {
+				if (m_iLastFindPosition >= 0) {
 					// Perform the replacement when it is necessary
 					if (searchFilters.ActionType == SearchActionType.eReplace || searchFilters.ActionType == SearchActionType.eReplaceAll) {
 						StringBuilder sbBuffer = new StringBuilder ();

@@ -1,8 +1,8 @@
 /*
  * Collects find and replace options and records which button the user pressed. Every button and
- * the Enter and Escape keys set the action type and hide the form rather than close it, so the
- * same instance keeps its entries and can be shown again. After the dialog returns, the caller
- * reads ActionType and takes a snapshot of all options from Filters.
+ * the Enter and Escape keys set the action type and close the form; a closed modal form is not
+ * disposed, so its entries stay readable. After the dialog returns, the caller reads ActionType
+ * and takes a snapshot of all options from Filters.
  */
 using System;
 using System.Windows.Forms;
@@ -178,9 +178,8 @@ namespace XmlValidator.Forms
         private void OnFind( object sender, EventArgs args )
         {
             meActionType = SearchActionType.eFind;
-            // Hide instead of Close keeps the form and its control values alive for Filters and
-            // for later showings.
-            this.Hide();
+            // A closed modal form is not disposed, so its control values stay alive for Filters.
+            this.Close();
         }
 
 
@@ -203,7 +202,7 @@ namespace XmlValidator.Forms
             {
                 meActionType = SearchActionType.eReplaceAll;
             }
-            this.Hide();
+            this.Close();
         }
 
         /// <summary>
@@ -215,7 +214,7 @@ namespace XmlValidator.Forms
         {
             // Records the cancel choice so the caller can tell it apart from a find or replace.
             meActionType = SearchActionType.eCancel;
-            this.Hide();
+            this.Close();
         }
 
         #endregion

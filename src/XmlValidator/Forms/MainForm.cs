@@ -684,6 +684,7 @@ namespace XmlValidator.Forms
                 {
                     this.ShowMessage(e.Message, eMessageType.eErrorMessage);
                     m_tabCtrl.SelectedTab = m_tabCtrl.TabPages[(int)eDocumentTabs.eXsl];
+                    return sResult;
                 }
 
                 string tmpXmlFile = Path.GetTempFileName();
