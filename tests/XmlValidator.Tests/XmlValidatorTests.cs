@@ -11,18 +11,23 @@ using Xunit;
 
 public class XmlValidatorTests
 {
-    const string Xml = "<?xml version=\"1.0\"?><root><Item>a</Item><item>b</item></root>";
+    internal const string Xml = "<?xml version=\"1.0\"?><root><Item>a</Item><item>b</item></root>";
     const string Indented = "<?xml version=\"1.0\"?>\n<root>\n    <Item>a</Item>\n    <item>b</item>\n</root>\n";
+
+    internal static MainForm Show(MainForm form)
+    {
+        form.Show();
+        return form;
+    }
 
     static MainForm Start(params string[] files)
     {
-        var form = new MainForm(new string[0]);
-        form.Show();
+        var form = Show(new MainForm(new string[0]));
         foreach (var file in files) Ui.Modal(Item(form, "open").PerformClick, Ui.File(file));
         return form;
     }
 
-    static DocumentPanel Panel(MainForm form, int tab) => (DocumentPanel)Tabs(form).TabPages[tab].Controls[0];
+    internal static DocumentPanel Panel(MainForm form, int tab) => (DocumentPanel)Tabs(form).TabPages[tab].Controls[0];
 
     static TabControl Tabs(MainForm form) => Ui.Get<TabControl>(form, "m_tabCtrl");
 
@@ -53,7 +58,7 @@ public class XmlValidatorTests
         Ui.All(dialog).OfType<CustomButton>().Single(b => (string)b.Tag == button).PerformClick();
     };
 
-    static void WaitFor(Func<bool> condition)
+    internal static void WaitFor(Func<bool> condition)
     {
         for (var i = 0; i < 100 && !condition(); i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
     }
@@ -78,9 +83,8 @@ public class XmlValidatorTests
     {
         var xml = Ui.TempFile("doc.xml", Xml);
         var xsd = Ui.TempFile("doc.xsd", "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'/>");
-        using (var form = new MainForm(new[] { xml, xsd }))
+        using (var form = Show(new MainForm(new[] { xml, xsd })))
         {
-            form.Show();
             var shown = Shown(form, () => Ui.Call(form, "OnActivated", EventArgs.Empty));
             Assert.Equal(Indented, Panel(form, 0).DocumentContent);
             Assert.Equal(xsd, Panel(form, 1).FileName);
@@ -377,27 +381,44 @@ public class XmlValidatorTests
             Assert.Equal("Ln 3     Col 7", Ui.Get<StatusStrip>(form, "m_statusStrip").Items[0].Text);
         }
     }
+}
 
+// Runs first (see Ui.cs): later in a test run, after many windows and file dialogs have come and
+// gone, Mono's file system watchers at times report nothing at all, not even a new watcher's.
+public class WatcherTests
+{
     [Fact]
     public void X18_FileChangedOrDeletedByAnotherProgram()
     {
-        var xml = Ui.TempFile("watched.xml", Xml);
-        using (var form = Start(xml))
+        var xml = Ui.TempFile("watched/watched.xml", XmlValidatorTests.Xml);
+        using (var form = XmlValidatorTests.Show(new MainForm(new[] { xml })))
         {
+            Ui.Call(form, "OnActivated", EventArgs.Empty);
+            System.Threading.Thread.Sleep(1000);
             var question = Ui.Modal(() =>
             {
                 File.WriteAllText(xml, "<root><changed/></root>");
-                WaitFor(() => Panel(form, 0).DocumentContent.Contains("changed"));
+                XmlValidatorTests.WaitFor(() => XmlValidatorTests.Panel(form, 0).DocumentContent.Contains("changed"));
             }, Ui.Press(DialogResult.Yes));
             Assert.Equal("The file content was changed. Do you want to reload the document?", question.First());
-            Assert.Contains("<changed/>", Panel(form, 0).DocumentContent);
+            Assert.Contains("<changed/>", XmlValidatorTests.Panel(form, 0).DocumentContent);
 
             var warning = Ui.Modal(() =>
             {
                 File.Delete(xml);
-                WaitFor(() => Application.OpenForms.Count > 1);
+                XmlValidatorTests.WaitFor(() => Application.OpenForms.Count > 1);
             });
             Assert.Contains("ATTENTION: the file was just deleted outside this application!", warning);
+
+            var other = Ui.TempFile("watched/other.xml", XmlValidatorTests.Xml);
+            Ui.Call(form, "OpenFileDocument", other);
+            System.Threading.Thread.Sleep(1000);
+            question = Ui.Modal(() =>
+            {
+                File.WriteAllText(other, "<root><again/></root>");
+                XmlValidatorTests.WaitFor(() => XmlValidatorTests.Panel(form, 0).DocumentContent.Contains("again"));
+            }, Ui.Press(DialogResult.Yes));
+            Assert.Equal("The file content was changed. Do you want to reload the document?", question.First());
         }
     }
 }

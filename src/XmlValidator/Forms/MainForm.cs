@@ -907,6 +907,7 @@ namespace XmlValidator.Forms
                             docPanelPage = m_tabCtrl.TabPages[0];
                             docPanel = (DocumentPanel)docPanelPage.Controls[0];
 
+                            xmlFileWatcher.EnableRaisingEvents = false;
                             xmlFileWatcher.Path = orgFileInfo.DirectoryName;
                             xmlFileWatcher.Filter = orgFileInfo.Name;
                             xmlFileWatcher.EnableRaisingEvents = true;
@@ -915,6 +916,7 @@ namespace XmlValidator.Forms
                             docPanelPage = m_tabCtrl.TabPages[1];
                             docPanel = (DocumentPanel)docPanelPage.Controls[0];
 
+                            xsdFileWatcher.EnableRaisingEvents = false;
                             xsdFileWatcher.Path = orgFileInfo.DirectoryName;
                             xsdFileWatcher.Filter = orgFileInfo.Name;
                             xsdFileWatcher.EnableRaisingEvents = true;
@@ -923,6 +925,7 @@ namespace XmlValidator.Forms
                             docPanelPage = m_tabCtrl.TabPages[2];
                             docPanel = (DocumentPanel)docPanelPage.Controls[0];
 
+                            xslFileWatcher.EnableRaisingEvents = false;
                             xslFileWatcher.Path = orgFileInfo.DirectoryName;
                             xslFileWatcher.Filter = orgFileInfo.Name;
                             xslFileWatcher.EnableRaisingEvents = true;
