@@ -7,8 +7,16 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using Xunit.Abstractions;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: TestCollectionOrderer("WatcherTestsFirst", "XmlValidator.Tests")]
+
+public class WatcherTestsFirst : ITestCollectionOrderer
+{
+    public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> collections) =>
+        collections.OrderBy(c => c.DisplayName.EndsWith("WatcherTests") ? 0 : 1);
+}
 
 static class Ui
 {
@@ -50,7 +58,7 @@ static class Ui
             var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !handled.Contains(f));
             if (form == null) return;
             handled.Add(form);
-            var message = form.GetType().GetField("msgbox_text", Any);
+            var message = form.GetType().GetField("msgbox_text", Any) ?? form.GetType().GetField("porukaText", Any);
             texts.Add(message != null ? (string)message.GetValue(form) : form.Text);
             if (texts.Count <= answers.Length && answers[texts.Count - 1] != null) answers[texts.Count - 1](form);
             else form.Close();
@@ -76,9 +84,8 @@ static class Ui
 
     public static string TempFile(string name, string content)
     {
-        var dir = Path.Combine(Path.GetTempPath(), "xmlvalidator-tests");
-        Directory.CreateDirectory(dir);
-        var path = Path.Combine(dir, name);
+        var path = Path.Combine(Path.GetTempPath(), "xmlvalidator-tests", name);
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
         System.IO.File.WriteAllText(path, content);
         return path;
     }

@@ -1,0 +1,122 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Altetro;
+using Xunit;
+using Window = Altetro.XmlValidator;
+
+public class AltetroTests
+{
+    static readonly string[] Roots = { "BrojGrupe", "KontrolnaLista", "SacajaVrijednosti", "SigurnosniVentil",
+        "SigurnosnaVentilskaSpojnica", "TlacnaRegulacijska", "PPGRSPLUPS", "SPVS" };
+
+    static string Document(string root, params string[] values) => Ui.TempFile(root + ".xml",
+        "<" + root + " xmlns='urn:xmlvalidator:" + root + "'>" + string.Concat(values.Select(v => "<Vrijednost>" + v + "</Vrijednost>")) + "</" + root + ">");
+
+    static Window Start()
+    {
+        var form = new Window();
+        form.Show();
+        return form;
+    }
+
+    static System.Collections.Generic.List<string> Leave(Window form, string file)
+    {
+        Ui.Get<TextBox>(form, "tbName").Text = file;
+        Ui.Get<TextBox>(form, "tbName").Focus();
+        return Ui.Modal(() => Ui.Get<ComboBox>(form, "cbType").Focus());
+    }
+
+    [Fact]
+    public void A1_A5_StartShowsTheWindowAndExitCloses()
+    {
+        var form = Start();
+        Assert.Equal("Provjera ispravnosti strukture XML dokumenta", Ui.Get<Label>(form, "lbName2").Text);
+        Assert.Equal(9, Ui.Get<ComboBox>(form, "cbType").Items.Count);
+        Assert.Equal("Obradi", Ui.Get<ProcesBtn>(form, "ProcesBtn").Text);
+        Assert.NotNull(Ui.Get<FindBtn>(form, "FindBtn").BackgroundImage);
+        Ui.Get<ExitBtn>(form, "ExitBtn").PerformClick();
+        Assert.True(form.IsDisposed);
+    }
+
+    [Fact]
+    public void A2_FindChoosesAFileIntoTheNameBox()
+    {
+        using (var form = Start())
+        {
+            var file = Document("BrojGrupe");
+            Ui.Modal(Ui.Get<FindBtn>(form, "FindBtn").PerformClick, Ui.File(file));
+            Assert.Equal(file, Ui.Get<TextBox>(form, "tbName").Text);
+        }
+    }
+
+    [Fact]
+    public void A3_LeavingTheNameBoxSelectsTheTypeOrSaysWhy()
+    {
+        using (var form = Start())
+        {
+            var type = Ui.Get<ComboBox>(form, "cbType");
+            for (var i = 0; i < Roots.Length; i++)
+            {
+                Assert.Empty(Leave(form, Document(Roots[i])));
+                Assert.Equal(i, type.SelectedIndex);
+            }
+            Assert.Equal(new[] { "Datoteka '' ne postoji." }, Leave(form, ""));
+            Assert.Equal(new[] { "Korijenski element 'Drugi' ne pripada nijednom poznatom tipu XML dokumenta." }, Leave(form, Document("Drugi")));
+            Assert.Equal(new[] { Strings.IzborTipaDatotekePoruka5() }, Leave(form, Document("Neprepoznata")));
+            Assert.Equal(8, type.SelectedIndex);
+        }
+    }
+
+    [Fact]
+    public void A4_ObradiValidatesAgainstTheTypeSchemas()
+    {
+        using (var form = Start())
+        {
+            Func<string[], System.Collections.Generic.List<string>> obradi = values =>
+            {
+                Leave(form, Document("KontrolnaLista", values));
+                return Ui.Modal(Ui.Get<ProcesBtn>(form, "ProcesBtn").PerformClick);
+            };
+            var file = Document("KontrolnaLista", "1");
+            Assert.Equal(new[] { "Struktura XML datoteke '" + file + "' je ispravna." }, obradi(new[] { "1" }));
+            Assert.Equal("Struktura XML datoteke nije ispravna, broj grešaka: 1 (greška).", obradi(new[] { "x" }).Last());
+            var messages = obradi(new[] { "1", "x", "y" });
+            Assert.Equal(3, messages.Count);
+            Assert.EndsWith("KontrolnaLista.xml - greška u retku 1, pozicija 98", messages[0]);
+            Assert.Equal("Struktura XML datoteke nije ispravna, broj grešaka: 2 (grešaka).", messages[2]);
+        }
+    }
+
+    [Fact]
+    public void A6_JaviShowsEachKindAndSellAsksYesOrNo()
+    {
+        for (var kind = 0; kind < 3; kind++)
+        {
+            System.Drawing.Image icon = null;
+            Ui.Modal(() => Javi.Poruka(kind, "poruka"), f => { icon = Ui.Get<PictureBox>(f, "slikaPoruke").Image; Ui.Call(f, "OnKeyDown", new KeyEventArgs(Keys.Enter)); });
+            Assert.NotNull(icon);
+        }
+        var answer = DialogResult.None;
+        Ui.Modal(() => answer = Javi.Sell("Nastaviti?"), f =>
+        {
+            Assert.True(Ui.Get<Button>(f, "btnNe").Visible);
+            Ui.Get<Button>(f, "btnDa").PerformClick();
+        });
+        Assert.Equal(DialogResult.Yes, answer);
+        Ui.Modal(() => answer = Javi.Poruka("klik"), f => Ui.Call(Ui.Get<Label>(f, "lbPoruka"), "OnClick", EventArgs.Empty));
+        Assert.Equal(DialogResult.Cancel, answer);
+    }
+
+    [Fact]
+    public void A7_F1HelpNamesTheHelpFileBesideTheExe()
+    {
+        using (var form = Start())
+        {
+            var help = Ui.Get<HelpProvider>(form, "helpProvider");
+            Assert.True(help.GetShowHelp(form));
+            Assert.Contains("Provjera ispravnosti strukture XML dokumenta", File.ReadAllText(help.HelpNamespace));
+        }
+    }
+}
