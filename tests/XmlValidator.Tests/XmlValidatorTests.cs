@@ -205,6 +205,12 @@ public class XmlValidatorTests
         "<xs:element name='root'><xs:complexType><xs:sequence><xs:element ref='l:n'/><xs:any processContents='lax' minOccurs='0'/>" +
         "</xs:sequence></xs:complexType></xs:element></xs:schema>";
 
+    static string MainXsd()
+    {
+        Ui.TempFile("lib.xsd", "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema' targetNamespace='urn:lib'><xs:element name='n' type='xs:int'/></xs:schema>");
+        return Ui.TempFile("main.xsd", Schema);
+    }
+
     static string[] Validate(MainForm form, string xml, out string result)
     {
         Panel(form, 0).DocumentContent = xml;
@@ -224,8 +230,7 @@ public class XmlValidatorTests
     [Fact]
     public void X8_ValidateAgainstXsdWithImportsFromTheFileFolder()
     {
-        Ui.TempFile("lib.xsd", "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema' targetNamespace='urn:lib'><xs:element name='n' type='xs:int'/></xs:schema>");
-        using (var form = Start(Ui.TempFile("main.xsd", Schema)))
+        using (var form = Start(MainXsd()))
         {
             string result;
             Assert.Empty(Validate(form, "<root><n xmlns='urn:lib'>1</n></root>", out result));
@@ -296,6 +301,9 @@ public class XmlValidatorTests
                 Assert.False(CustomSettings.XsdReportValidationWarnings);
                 Ui.Modal(Item(form, "open").PerformClick, Ui.File(Ui.TempFile("options.xml", Xml)));
                 Assert.Equal(Indented.Replace("    ", "  "), Panel(form, 0).DocumentContent);
+                Ui.Modal(Item(form, "open").PerformClick, Ui.File(MainXsd()));
+                string result;
+                Assert.Empty(Validate(form, "<root><n xmlns='urn:lib'>1</n><other/></root>", out result));
             }
         }
         finally
