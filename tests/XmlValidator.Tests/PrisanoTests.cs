@@ -4,7 +4,7 @@ using Xunit;
 
 public class PrisanoTests
 {
-    const string Schema = "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'><xs:element name='n' type='xs:int'/></xs:schema>";
+    internal const string Schema = "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'><xs:element name='n' type='xs:int'/></xs:schema>";
 
     [Fact]
     public void P1_P5_ImportSelectValidateAndReset()

@@ -22,16 +22,18 @@ static class Ui
 {
     const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
-    public static T Get<T>(object target, string name)
+    // A field of the object, or a static one when target is a Type, searched up the base types
+    static FieldInfo Field(object target, string name)
     {
-        var type = target as Type ?? target.GetType();
-        for (; type != null; type = type.BaseType)
+        for (var type = target as Type ?? target.GetType(); type != null; type = type.BaseType)
         {
             var field = type.GetField(name, Any);
-            if (field != null) return (T)field.GetValue(target is Type ? null : target);
+            if (field != null) return field;
         }
         throw new MissingFieldException(name);
     }
+
+    public static T Get<T>(object target, string name) => (T)Field(target, name).GetValue(target is Type ? null : target);
 
     public static object Call(object target, string name, params object[] args)
     {
@@ -41,11 +43,7 @@ static class Ui
         catch (TargetInvocationException e) { throw e.InnerException; }
     }
 
-    public static void Set(object target, string name, object value)
-    {
-        var type = target as Type ?? target.GetType();
-        type.GetField(name, Any).SetValue(target is Type ? null : target, value);
-    }
+    public static void Set(object target, string name, object value) => Field(target, name).SetValue(target is Type ? null : target, value);
 
     // Runs the action; the n-th window it opens gets answers[n] (or is closed) and its text is returned.
     public static List<string> Modal(Action action, params Action<Form>[] answers)

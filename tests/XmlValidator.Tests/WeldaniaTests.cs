@@ -5,13 +5,11 @@ using Xunit;
 
 public class WeldaniaTests
 {
-    const string Schema = "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'><xs:element name='n' type='xs:int'/></xs:schema>";
-
     [Fact]
     public void W1_W4_StartedWithBothFilesShowsThemAndEnds()
     {
         var xml = Ui.TempFile("w.xml", "<n>1</n>");
-        var xsd = Ui.TempFile("w.xsd", Schema);
+        var xsd = Ui.TempFile("w.xsd", PrisanoTests.Schema);
         string[] boxes = null;
         var texts = Ui.Modal(() => Ui.Call(typeof(MainForm), "Main", (object)new[] { xml, xsd }), form =>
         {
@@ -36,15 +34,17 @@ public class WeldaniaTests
             var bad = Ui.TempFile("bad.xml", "<n>x</n>");
             Ui.Modal(buttons[0].PerformClick, Ui.File(bad));
             Assert.Equal(new[] { "Bitte eine XML-Schema-Datei auswählen" }, Ui.Modal(buttons[2].PerformClick));
-            Ui.Modal(buttons[1].PerformClick, Ui.File(Ui.TempFile("w.xsd", Schema)));
-            Assert.Equal(new[] { bad, Ui.TempFile("w.xsd", Schema) }, Ui.All(form).OfType<TextBox>().Select(t => t.Text));
+            var xsd = Ui.TempFile("w.xsd", PrisanoTests.Schema);
+            Ui.Modal(buttons[1].PerformClick, Ui.File(xsd));
+            Assert.Equal(new[] { bad, xsd }, Ui.All(form).OfType<TextBox>().Select(t => t.Text));
 
             var error = Ui.Modal(buttons[2].PerformClick).Single();
             Assert.StartsWith("Fehler im XML-File " + bad + "!", error);
             Assert.Contains("invalid value", error);
 
-            Ui.Modal(buttons[0].PerformClick, Ui.File(Ui.TempFile("good.xml", "<n>5</n>")));
-            Assert.Equal("Die XML-Datei " + Ui.TempFile("good.xml", "<n>5</n>") + " ist fehlerfrei!", Ui.Modal(buttons[2].PerformClick).Single());
+            var good = Ui.TempFile("good.xml", "<n>5</n>");
+            Ui.Modal(buttons[0].PerformClick, Ui.File(good));
+            Assert.Equal("Die XML-Datei " + good + " ist fehlerfrei!", Ui.Modal(buttons[2].PerformClick).Single());
         }
     }
 }
