@@ -171,9 +171,10 @@ public class XmlValidatorTests
             Ui.Modal(Item(form, "find").PerformClick, Find("ITEM", "find", reverse: true));
             Assert.Equal(Indented.IndexOf("<item>") + 1, text.SelectionStart);
 
-            text.SelectionStart = 0;
-            Ui.Modal(Item(form, "find").PerformClick, Find("item", "replaceall", caseSensitive: true, replace: "node"));
-            Assert.Equal(Indented.Replace("item", "node"), panel.DocumentContent);
+            // From the caret on the second element, with a replacement that holds the text found
+            text.SelectionStart = Indented.IndexOf("<item>");
+            Ui.Modal(Item(form, "find").PerformClick, Find("item", "replaceall", caseSensitive: true, replace: "subitem"));
+            Assert.Equal(Indented.Replace("item", "subitem"), panel.DocumentContent);
         }
     }
 
@@ -197,6 +198,9 @@ public class XmlValidatorTests
             Item(form, "generatexsd").PerformClick();
             Assert.Equal(1, Tabs(form).SelectedIndex);
             Assert.Contains("<xs:element name=\"root\"", Panel(form, 1).DocumentContent);
+            string result;
+            Assert.Empty(Validate(form, Xml, out result));
+            Assert.Equal("Validation successfully", result);
         }
     }
 

@@ -269,6 +269,7 @@ namespace XmlValidator.Controls
 
 			if (printDlg.ShowDialog () == DialogResult.OK) {
 				PrintDocument printDoc = new PrintDocument ();
+				printDoc.PrinterSettings = printDlg.PrinterSettings;
 				printDoc.PrintPage += OnPrintPage;
 				using (StringReader streamToPrint = new StringReader (this.DocumentContent)) {
 					m_sTextToPrint = streamToPrint.ReadToEnd ();
@@ -320,7 +321,8 @@ namespace XmlValidator.Controls
 				case SearchActionType.eFind:
 				case SearchActionType.eReplace:
 				case SearchActionType.eReplaceAll:
-					m_iLastFindPosition = m_txtDocument.SelectionStart;
+					// Replace all goes once through the whole text, from its beginning
+					m_iLastFindPosition = (dlg.ActionType == SearchActionType.eReplaceAll) ? -1 : m_txtDocument.SelectionStart;
 					this.FindReplaceText (m_searchFilters);
 					break;
 			}
@@ -465,7 +467,7 @@ namespace XmlValidator.Controls
 					position = 0;
 				} else {
 					position = m_iLastFindPosition + 1;
-					endPosition = m_txtDocument.TextLength - 1;
+					endPosition = m_txtDocument.TextLength;
 				}
 				m_iLastFindPosition = m_txtDocument.Find (
 					searchFilters.TextToFind, position, endPosition, findFlags
@@ -474,7 +476,7 @@ namespace XmlValidator.Controls
 					m_txtDocument.Focus ();
 					m_txtDocument.SelectionStart = m_iLastFindPosition;
 					m_txtDocument.SelectionLength = searchFilters.TextToFind.Length;
-				} else if (initPosition > -1) {
+				} else if (initPosition > -1 && searchFilters.ActionType != SearchActionType.eReplaceAll) {
 					this.FindReplaceText (searchFilters); //If not found from current position, try from begining of text (first time only)
 				}
 
@@ -488,6 +490,10 @@ namespace XmlValidator.Controls
 						sbBuffer.Append (m_txtDocument.Text.Substring (m_txtDocument.SelectionStart + m_txtDocument.SelectionLength));
 						m_txtDocument.Text = sbBuffer.ToString ();
 						sbBuffer = null;
+						if (!searchFilters.Reverse) {
+							// The next search starts after the replacement, not inside it
+							m_iLastFindPosition += searchFilters.TextToReplace.Length - 1;
+						}
 
 						// Processes also the next ocurence when it has been required
 						if (searchFilters.ActionType == SearchActionType.eReplaceAll) {

@@ -973,7 +973,10 @@ namespace XmlValidator.Forms
             sDataSet.ReadXml(new StringReader(sXmlDoc));
 
             StringBuilder sb = new StringBuilder();
-            sDataSet.WriteXmlSchema(XmlWriter.Create(sb));
+            // No encoding declaration: the schema is saved and loaded as UTF-8 text, not as the builder's UTF-16
+            XmlWriterSettings settings = new XmlWriterSettings();
+            settings.OmitXmlDeclaration = true;
+            sDataSet.WriteXmlSchema(XmlWriter.Create(sb, settings));
 
             return sb.ToString();
 		}
