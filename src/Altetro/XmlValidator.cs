@@ -78,7 +78,8 @@ namespace Altetro
         }
 
         private void tbname_Leave(object sender, EventArgs e)
-        {   if (ExitBtn.Focused || FindBtn.Focused) return;
+        {   // Under Mono a clicked button is the ActiveControl, but not yet Focused, while this runs
+            if (ExitBtn.Focused || FindBtn.Focused || ActiveControl == ExitBtn || ActiveControl == FindBtn) return;
             if ( !File.Exists(tbName.Text) )
             { Javi.Poruka(Strings.PorukaFileName1() + tbName.Text + Strings.PorukaFileName2()); tbName.Focus(); return; }
             string RjecXMLstr;

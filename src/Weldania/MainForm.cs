@@ -181,7 +181,7 @@ namespace Weldania
 		btn1 = new Button();
 		btn1.Text = "Datei auswählen";
 		btn1.Location = new Point(470,20);
-		btn1.Size = new Size(100,20);
+		btn1.Size = new Size(100,23);
 		
 		label2 = new Label();
 		label2.Text="XML-Schema-Datei (.xsd): ";
@@ -200,17 +200,17 @@ namespace Weldania
 		btn2 = new Button();
 		btn2.Text = "Datei auswählen";
 		btn2.Location = new Point(470,45);
-		btn2.Size = new Size(100,20);
+		btn2.Size = new Size(100,23);
 		
 		btn3 = new Button();
 		btn3.Text = "Validieren";
 		btn3.Location = new Point(155,85);
-		btn3.Size = new Size(100,20);
+		btn3.Size = new Size(100,23);
 		
 		btn4 = new Button();
 		btn4.Text = "Beenden";
 		btn4.Location = new Point(270,85);
-		btn4.Size = new Size(100,20);
+		btn4.Size = new Size(100,23);
 
 		Controls.Add(label1);
 		Controls.Add(label2);

@@ -21,6 +21,15 @@ public class AltetroTests
         return form;
     }
 
+    // A mouse click as the button gets it, while the empty name box (focused at start) has the focus
+    static System.Collections.Generic.List<string> Click(Window form, string button, params Action<Form>[] answers) => Ui.Modal(() =>
+    {
+        var control = Ui.Get<Control>(form, button);
+        Assert.True(Ui.Get<TextBox>(form, "tbName").Focused);
+        foreach (var message in new[] { 0x0201, 0x0202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP
+            Ui.Call(control, "WndProc", Message.Create(control.Handle, message, (IntPtr)(message & 1), (IntPtr)0x50005));
+    }, answers);
+
     static System.Collections.Generic.List<string> Leave(Window form, string file)
     {
         Ui.Get<TextBox>(form, "tbName").Text = file;
@@ -36,7 +45,7 @@ public class AltetroTests
         Assert.Equal(9, Ui.Get<ComboBox>(form, "cbType").Items.Count);
         Assert.Equal("Obradi", Ui.Get<ProcesBtn>(form, "ProcesBtn").Text);
         Assert.NotNull(Ui.Get<FindBtn>(form, "FindBtn").BackgroundImage);
-        Ui.Get<ExitBtn>(form, "ExitBtn").PerformClick();
+        Assert.Empty(Click(form, "ExitBtn"));
         Assert.True(form.IsDisposed);
     }
 
@@ -46,7 +55,7 @@ public class AltetroTests
         using (var form = Start())
         {
             var file = Document("BrojGrupe");
-            Ui.Modal(Ui.Get<FindBtn>(form, "FindBtn").PerformClick, Ui.File(file));
+            Assert.Equal(new[] { "Open" }, Click(form, "FindBtn", Ui.File(file)));
             Assert.Equal(file, Ui.Get<TextBox>(form, "tbName").Text);
         }
     }

@@ -31,6 +31,16 @@ public class PrisanoTests
             Assert.StartsWith("Document is NOT VALID:", result.Text);
             Assert.Contains("invalid value", result.Text);
 
+            // A schema with a target namespace
+            Ui.Modal(() => Ui.Get<Button>(form, "selectSchemaButton").PerformClick(), Ui.File(Ui.TempFile("pn.xsd", Schema.Replace("'>", "' targetNamespace='urn:b'>"))));
+            input.Text = "<n xmlns='urn:b'>12</n>";
+            Ui.Get<Button>(form, "validateButton").PerformClick();
+            Assert.Equal("Document is valid :o)", result.Text);
+            input.Text = "<n xmlns='urn:b'>twelve</n>";
+            Ui.Get<Button>(form, "validateButton").PerformClick();
+            Assert.StartsWith("Document is NOT VALID:", result.Text);
+            Assert.Contains("invalid value", result.Text);
+
             Ui.Get<Button>(form, "resetFormButton").PerformClick();
             Assert.Equal("", input.Text + result.Text + Ui.Get<TextBox>(form, "xmlSchemaFileTextBox").Text);
 

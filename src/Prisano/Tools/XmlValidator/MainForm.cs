@@ -302,7 +302,7 @@ namespace Prisano.Tools.XmlValidator
                     // should match the document namespaces, but we live speed alone 
                     // paradise...
                     XmlSchemaCollection SchemaCollection = new XmlSchemaCollection();
-                    vReader.Schemas.Add(SchemaCollection.Add(String.Empty, xmlSchemaFileTextBox.Text));
+                    vReader.Schemas.Add(SchemaCollection.Add(null, xmlSchemaFileTextBox.Text)); // null: the schema's own targetNamespace
 
                     // Read the XML document to validate...
                     while (vReader.Read()) ;
