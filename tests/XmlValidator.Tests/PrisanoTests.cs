@@ -23,22 +23,20 @@ public class PrisanoTests
             Ui.Modal(() => Ui.Get<Button>(form, "selectSchemaButton").PerformClick(), Ui.File(xsd));
             Assert.Equal(xsd, Ui.Get<TextBox>(form, "xmlSchemaFileTextBox").Text);
 
-            Ui.Get<Button>(form, "validateButton").PerformClick();
-            Assert.Equal("Document is valid :o)", result.Text);
-
-            input.Text = "<n>twelve</n>";
-            Ui.Get<Button>(form, "validateButton").PerformClick();
-            Assert.StartsWith("Document is NOT VALID:", result.Text);
+            System.Func<string, string> validate = text =>
+            {
+                input.Text = text;
+                Ui.Get<Button>(form, "validateButton").PerformClick();
+                return result.Text;
+            };
+            Assert.Equal("Document is valid :o)", validate(input.Text));
+            Assert.StartsWith("Document is NOT VALID:", validate("<n>twelve</n>"));
             Assert.Contains("invalid value", result.Text);
 
             // A schema with a target namespace
             Ui.Modal(() => Ui.Get<Button>(form, "selectSchemaButton").PerformClick(), Ui.File(Ui.TempFile("pn.xsd", Schema.Replace("'>", "' targetNamespace='urn:b'>"))));
-            input.Text = "<n xmlns='urn:b'>12</n>";
-            Ui.Get<Button>(form, "validateButton").PerformClick();
-            Assert.Equal("Document is valid :o)", result.Text);
-            input.Text = "<n xmlns='urn:b'>twelve</n>";
-            Ui.Get<Button>(form, "validateButton").PerformClick();
-            Assert.StartsWith("Document is NOT VALID:", result.Text);
+            Assert.Equal("Document is valid :o)", validate("<n xmlns='urn:b'>12</n>"));
+            Assert.StartsWith("Document is NOT VALID:", validate("<n xmlns='urn:b'>twelve</n>"));
             Assert.Contains("invalid value", result.Text);
 
             Ui.Get<Button>(form, "resetFormButton").PerformClick();
