@@ -24,26 +24,29 @@ namespace Altetro
 
         public static DialogResult Poruka(string Poruka)
         {
-            Javi frmPor = new Javi();
-            frmPor.TextPoruke = Poruka;
-            frmPor.Vrsta = 0;
-            return frmPor.ShowDialog();
+            using (Javi frmPor = new Javi())
+            {   frmPor.TextPoruke = Poruka;
+                frmPor.Vrsta = 0;
+                return frmPor.ShowDialog();
+            }
         }
 
         public static DialogResult Poruka(int Vrsta, string Poruka)
         {
-            Javi frmPor = new Javi();
-            frmPor.TextPoruke = Poruka;
-            frmPor.Vrsta = Vrsta;
-            return frmPor.ShowDialog();
+            using (Javi frmPor = new Javi())
+            {   frmPor.TextPoruke = Poruka;
+                frmPor.Vrsta = Vrsta;
+                return frmPor.ShowDialog();
+            }
         }
 
         public static DialogResult Sell(string Poruka)
         {
-            Javi frmPor = new Javi();
-            frmPor.TextPoruke = Poruka;
-            frmPor.Vrsta = 3;
-            return frmPor.ShowDialog();
+            using (Javi frmPor = new Javi())
+            {   frmPor.TextPoruke = Poruka;
+                frmPor.Vrsta = 3;
+                return frmPor.ShowDialog();
+            }
         }
 
         public string TextPoruke
@@ -53,7 +56,9 @@ namespace Altetro
             {   
                 porukaText = value;
                 lbPoruka.Text = porukaText;
-                int w = (int)Graphics.FromImage(new Bitmap(1, 1)).MeasureString(lbPoruka.Text, lbPoruka.Font).Width + 30; 
+                int w;
+                using (Bitmap bmp = new Bitmap(1, 1)) using (Graphics g = Graphics.FromImage(bmp))
+                    w = (int)g.MeasureString(lbPoruka.Text, lbPoruka.Font).Width + 30;
                 int mw = 150;
 
                 int h = 20; if (lbPoruka.Text.IndexOf("\n") > -1) h += 20;

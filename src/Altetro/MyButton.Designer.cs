@@ -138,7 +138,8 @@ namespace Altetro
                 using (LinearGradientBrush brush = new LinearGradientBrush(ctrl, col, Color.White, 90))
                 {
                     e.Graphics.FillPath(brush, path.Path);
-                    e.Graphics.DrawPath(new Pen(_TborderColor, _BorderWidth), path.Path);
+                    using (Pen pen = new Pen(_TborderColor, _BorderWidth))
+                        e.Graphics.DrawPath(pen, path.Path);
                 }
             }
             e.Graphics.DrawImage(ButtonImg.Images[ImageIndex],_ImageAlign);
@@ -165,7 +166,7 @@ namespace Altetro
 
         protected override void OnClick(EventArgs e)
         {
-            if (e.ToString() == "MouseEventArgs")
+            if (e is MouseEventArgs)
             {
                 if (((MouseEventArgs)e).Button == MouseButtons.Right)
                     return;

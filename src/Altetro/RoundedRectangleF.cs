@@ -20,9 +20,9 @@ namespace Altetro
             this.dia = 2 * radius;
             _path = new GraphicsPath();
             RectangleF topLeftArc = new RectangleF(x, y, this.dia, this.dia);
-            RectangleF topRightArc = new RectangleF((width - this.dia)-1, y, this.dia, this.dia);
-            RectangleF bottomLeftArc = new RectangleF(x, (height - this.dia)-1, this.dia, this.dia);
-            RectangleF bottomRightArc = new RectangleF((width - this.dia)-1, (height - this.dia)-1, this.dia, this.dia);
+            RectangleF topRightArc = new RectangleF((x + width - this.dia)-1, y, this.dia, this.dia);
+            RectangleF bottomLeftArc = new RectangleF(x, (y + height - this.dia)-1, this.dia, this.dia);
+            RectangleF bottomRightArc = new RectangleF((x + width - this.dia)-1, (y + height - this.dia)-1, this.dia, this.dia);
             _path.AddArc(topLeftArc, 180, 90);
             _path.AddArc(topRightArc, 270, 90);
             _path.AddArc(bottomRightArc, 0, 90);

@@ -83,8 +83,11 @@ namespace Altetro
             if ( !File.Exists(tbName.Text) )
             { Javi.Poruka(Strings.PorukaFileName1() + tbName.Text + Strings.PorukaFileName2()); tbName.Focus(); return; }
             string RjecXMLstr;
-            using (XmlReader xr = XmlReader.Create(tbName.Text, new XmlReaderSettings { DtdProcessing = DtdProcessing.Parse, XmlResolver = null }))
-                RjecXMLstr = XDocument.Load(xr).Root.Name.LocalName;
+            try
+            {   using (XmlReader xr = XmlReader.Create(tbName.Text, new XmlReaderSettings { DtdProcessing = DtdProcessing.Parse, XmlResolver = null }))
+                    RjecXMLstr = XDocument.Load(xr).Root.Name.LocalName;
+            }
+            catch (Exception excep) { Javi.Poruka(excep.Message); tbName.Focus(); return; }
             int ind;
             try
             {   ind = RjecXML[RjecXMLstr];   }
@@ -98,6 +101,7 @@ namespace Altetro
             if (cbType.SelectedIndex < 0) return;
             string[] strng = ShemaIXsd[cbType.SelectedIndex];
             var xmlscheme = MakeSchemes(strng);
+            if (xmlscheme == null) return;
             XmlValidator.ValidateXml(tbName.Text, xmlscheme);
             if (Pogresaka == 0) Javi.Poruka(Strings.OpenXMLfilePorukaDobro() + tbName.Text + Strings.OpenXMLfilePorukaDobro1());
             else if (Pogresaka == 1)
@@ -130,12 +134,13 @@ namespace Altetro
                 settings.Schemas = xsdShemas;
                 settings.ValidationType = ValidationType.Schema;
                 settings.ValidationEventHandler += new ValidationEventHandler(ValidationEventHandler);
-                XmlReader xreader = XmlReader.Create(xmlFilename, settings);
-                do {} while (xreader.Read());
-                xreader.Close();                 
+                using (XmlReader xreader = XmlReader.Create(xmlFilename, settings))
+                {   do {} while (xreader.Read());
+                    xreader.Close();
+                }
                 return true;
             }
-            catch { return false; }
+            catch (Exception excep) { Pogresaka++; Javi.Poruka(excep.Message); return false; }
         }
 
         private static void ValidationEventHandler( object sender, ValidationEventArgs e)

@@ -21,13 +21,16 @@ public class AltetroTests
         return form;
     }
 
-    // A mouse click as the button gets it, while the empty name box (focused at start) has the focus
-    static System.Collections.Generic.List<string> Click(Window form, string button, params Action<Form>[] answers) => Ui.Modal(() =>
+    static System.Collections.Generic.List<string> Click(Window form, string button, params Action<Form>[] answers) => Click(form, button, 0x0201, answers);
+
+    // A mouse click (down: WM_LBUTTONDOWN or WM_RBUTTONDOWN, then its up) as the button gets it,
+    // while the empty name box (focused at start) has the focus
+    static System.Collections.Generic.List<string> Click(Window form, string button, int down, params Action<Form>[] answers) => Ui.Modal(() =>
     {
         var control = Ui.Get<Control>(form, button);
         Assert.True(Ui.Get<TextBox>(form, "tbName").Focused);
-        foreach (var message in new[] { 0x0201, 0x0202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP
-            Ui.Call(control, "WndProc", Message.Create(control.Handle, message, (IntPtr)(message & 1), (IntPtr)0x50005));
+        foreach (var message in new[] { down, down + 1 })
+            Ui.Call(control, "WndProc", Message.Create(control.Handle, message, (IntPtr)(message == 0x0201 ? 1 : message == 0x0204 ? 2 : 0), (IntPtr)0x50005));
     }, answers);
 
     static System.Collections.Generic.List<string> Leave(Window form, string file)
@@ -45,6 +48,8 @@ public class AltetroTests
         Assert.Equal(9, Ui.Get<ComboBox>(form, "cbType").Items.Count);
         Assert.Equal("Obradi", Ui.Get<ProcesBtn>(form, "ProcesBtn").Text);
         Assert.NotNull(Ui.Get<FindBtn>(form, "FindBtn").BackgroundImage);
+        Assert.Empty(Click(form, "ExitBtn", 0x0204));
+        Assert.False(form.IsDisposed);
         Assert.Empty(Click(form, "ExitBtn"));
         Assert.True(form.IsDisposed);
     }
@@ -75,6 +80,8 @@ public class AltetroTests
             Assert.Equal(new[] { "Korijenski element 'Drugi' ne pripada nijednom poznatom tipu XML dokumenta." }, Leave(form, Document("Drugi")));
             Assert.Equal(new[] { Strings.IzborTipaDatotekePoruka5() }, Leave(form, Document("Neprepoznata")));
             Assert.Equal(8, type.SelectedIndex);
+            Assert.EndsWith("Line 1, position 12.", Leave(form, Ui.TempFile("Pokvarena.xml", "<BrojGrupe>")).Single());
+            Assert.Equal(8, type.SelectedIndex);
         }
     }
 
@@ -95,6 +102,12 @@ public class AltetroTests
             Assert.Equal(3, messages.Count);
             Assert.EndsWith("KontrolnaLista.xml - greška u retku 1, pozicija 98", messages[0]);
             Assert.Equal("Struktura XML datoteke nije ispravna, broj grešaka: 2 (grešaka).", messages[2]);
+
+            File.WriteAllText(file, "<KontrolnaLista xmlns='urn:xmlvalidator:KontrolnaLista'><Vrijednost>1</KontrolnaLista>");
+            messages = Ui.Modal(Ui.Get<ProcesBtn>(form, "ProcesBtn").PerformClick);
+            Assert.Equal(2, messages.Count);
+            Assert.Contains("Line 1", messages[0]);
+            Assert.Equal("Struktura XML datoteke nije ispravna, broj grešaka: 1 (greška).", messages[1]);
         }
     }
 
