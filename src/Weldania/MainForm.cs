@@ -33,6 +33,7 @@ namespace Weldania
 	
 	public static void Validate2(String strXMLDoc, String xmlSchemaFile)
 	{
+		XmlTextReader xr = null;
 		try
 		{
 			isValid=true;
@@ -40,7 +41,7 @@ namespace Weldania
 			System.Xml.Schema.XmlSchemaCollection xsc = 
 				new System.Xml.Schema.XmlSchemaCollection();
 		
-			XmlTextReader xr = new XmlTextReader(strXMLDoc);
+			xr = new XmlTextReader(strXMLDoc);
 
 			XmlValidatingReader xrv = 
 				new System.Xml.XmlValidatingReader(xr);
@@ -64,14 +65,21 @@ namespace Weldania
 		{
 				MessageBox.Show("Fehler im XML-File "+xmlFile +"!\r\n"+ e.Message,"XML Validator");
 		}
+		finally
+		{
+			if (xr != null) xr.Close();
+		}
 	}
 	
 	
 	public static void Validate(String strXMLDoc, String xmlSchemaFile)
 	{
+		FileStream fs = null;
 		try
 		{
-			FileStream fs = File.Open(strXMLDoc, FileMode.Open);
+			isValid=true;
+			ErrorMessage = "";
+			fs = File.Open(strXMLDoc, FileMode.Open);
 		
 			XmlTextReader xr = new XmlTextReader(fs);
 			
@@ -88,11 +96,18 @@ namespace Weldania
 			XmlDocument mXmlDoc = new XmlDocument();
 		
 			mXmlDoc.Load(xrv);
-			MessageBox.Show("Die XML-Datei "+xmlFile +" ist fehlerfrei!");
+			if (!isValid)
+				MessageBox.Show("Fehler im XML-File "+xmlFile +"!\r\n"+ ErrorMessage);
+			else
+				MessageBox.Show("Die XML-Datei "+xmlFile +" ist fehlerfrei!");
 		}
 		catch(Exception e)
 		{
 			MessageBox.Show("Fehler im XML-File "+xmlFile +"!\r\n"+ e.Message);
+		}
+		finally
+		{
+			if (fs != null) fs.Close();
 		}
 	}
 	
@@ -130,6 +145,7 @@ namespace Weldania
 		}
 		
 		xmlDlg.ShowDialog();
+		xmlDlg.Dispose();
 	}
 	
 	private static void fileDlg_XML_Ok(object sender, CancelEventArgs e)
