@@ -33,7 +33,7 @@ public class XmlValidatorTests
 
     static RichTextBox Text(DocumentPanel panel) => Ui.Get<RichTextBox>(panel, "m_txtDocument");
 
-    static ToolStripItem Item(MainForm form, string tag) =>
+    internal static ToolStripItem Item(MainForm form, string tag) =>
         Ui.All(form).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>())
           .SelectMany(i => new[] { i }.Concat((i as ToolStripMenuItem)?.DropDownItems.Cast<ToolStripItem>() ?? new ToolStripItem[0]))
           .First(i => (string)i.Tag == tag);
@@ -175,6 +175,16 @@ public class XmlValidatorTests
             text.SelectionStart = Indented.IndexOf("<item>");
             Ui.Modal(Item(form, "find").PerformClick, Find("item", "replaceall", caseSensitive: true, replace: "subitem"));
             Assert.Equal(Indented.Replace("item", "subitem"), panel.DocumentContent);
+
+            // Replace wraps to the beginning when nothing follows the caret, and replaces once
+            text.SelectionStart = panel.DocumentContent.IndexOf("<subitem>");
+            Ui.Modal(Item(form, "find").PerformClick, Find("Item", "replace", caseSensitive: true, replace: "Thing"));
+            Assert.Equal(Indented.Replace("item", "subitem").Replace("<Item>", "<Thing>"), panel.DocumentContent);
+
+            // Closed from the title bar: nothing is searched
+            text.Select(0, 0);
+            Ui.Modal(Item(form, "find").PerformClick, dialog => { Ui.Get<TextBox>(dialog, "mTextToFind").Text = "root"; dialog.Close(); });
+            Assert.Equal(0, text.SelectionStart + text.SelectionLength);
         }
     }
 
@@ -245,6 +255,15 @@ public class XmlValidatorTests
             Assert.Equal(2, rows.Length);
             Assert.StartsWith("Error: ", rows[0]);
             Assert.StartsWith("Warning: ", rows[1]);
+
+            // A main schema with a namespace of its own and another prefix, with two imports, one by an absolute path
+            var lib2 = Ui.TempFile("lib2.xsd", "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema' targetNamespace='urn:lib2'><xs:element name='m' type='xs:int'/></xs:schema>");
+            Ui.Modal(Item(form, "open").PerformClick, Ui.File(Ui.TempFile("ns.xsd", "<s:schema xmlns:s='http://www.w3.org/2001/XMLSchema' xmlns:l='urn:lib' xmlns:k='urn:lib2' targetNamespace='urn:main'>" +
+                "<s:import namespace='urn:lib' schemaLocation='lib.xsd'/><s:import namespace='urn:lib2' schemaLocation='" + lib2 + "'/><s:element name='root'><s:complexType><s:sequence>" +
+                "<s:element ref='l:n'/><s:element ref='k:m'/></s:sequence></s:complexType></s:element></s:schema>")));
+            Assert.Empty(Validate(form, "<root xmlns='urn:main'><n xmlns='urn:lib'>1</n><m xmlns='urn:lib2'>2</m></root>", out result));
+            Assert.Equal("Validation successfully", result);
+            Assert.StartsWith("Error: ", Validate(form, "<root xmlns='urn:main'><n xmlns='urn:lib'>1</n><m xmlns='urn:lib2'>x</m></root>", out result).Single());
         }
     }
 
@@ -276,6 +295,9 @@ public class XmlValidatorTests
             Text(Panel(form, 0)).Text = Xml;
             Assert.Contains("Document successfully checked", Shown(form, Item(form, "refresh").PerformClick));
             Assert.Equal(Indented, Panel(form, 0).DocumentContent);
+            // Text beside child elements is kept
+            Panel(form, 0).DocumentContent = "<root>text<b/>more</root>";
+            Assert.Equal("<root>text\n    <b/>more\n</root>\n", Panel(form, 0).DocumentContent);
         }
     }
 
@@ -300,6 +322,7 @@ public class XmlValidatorTests
                 {
                     Ui.All(dialog).OfType<NumericUpDown>().Single().Value = 2;
                     Ui.All(dialog).OfType<CheckBox>().Single(c => c.Text.Contains("warnings")).Checked = false;
+                    Ui.All(dialog).OfType<CheckBox>().Single(c => c.Text == "Syntax highlighting").Checked = true;
                     Ui.All(dialog).OfType<CustomButton>().Single(b => (string)b.Tag == "ok").PerformClick();
                 });
                 Assert.False(CustomSettings.XsdReportValidationWarnings);
@@ -308,10 +331,14 @@ public class XmlValidatorTests
                 Ui.Modal(Item(form, "open").PerformClick, Ui.File(MainXsd()));
                 string result;
                 Assert.Empty(Validate(form, "<root><n xmlns='urn:lib'>1</n><other/></root>", out result));
+                // Highlighting a comment with no end
+                Assert.Contains("Error", Shown(form, () => Ui.Modal(Item(form, "open").PerformClick, Ui.File(Ui.TempFile("comment.xml", "<root>\n<!-- open\n</root>")))));
+                Assert.False(Panel(form, 0).DocumentLoading);
             }
         }
         finally
         {
+            CustomSettings.HighlightSintax = false;
             CustomSettings.IndentationCharsNumber = 4;
             CustomSettings.XsdReportValidationWarnings = true;
         }
@@ -429,6 +456,18 @@ public class WatcherTests
             {
                 File.WriteAllText(other, "<root><again/></root>");
                 XmlValidatorTests.WaitFor(() => XmlValidatorTests.Panel(form, 0).DocumentContent.Contains("again"));
+            }, Ui.Press(DialogResult.Yes));
+            Assert.Equal("The file content was changed. Do you want to reload the document?", question.First());
+
+            // Saved as another file: that file is watched
+            var saved = Path.Combine(Path.GetDirectoryName(other), "saved.xml");
+            File.Delete(saved);
+            Ui.Modal(XmlValidatorTests.Item(form, "saveas").PerformClick, Ui.File(saved));
+            System.Threading.Thread.Sleep(1000);
+            question = Ui.Modal(() =>
+            {
+                File.WriteAllText(saved, "<root><saved/></root>");
+                XmlValidatorTests.WaitFor(() => XmlValidatorTests.Panel(form, 0).DocumentContent.Contains("<saved/>"));
             }, Ui.Press(DialogResult.Yes));
             Assert.Equal("The file content was changed. Do you want to reload the document?", question.First());
         }

@@ -275,7 +275,9 @@ namespace XmlValidator.Controls
 					m_sTextToPrint = streamToPrint.ReadToEnd ();
 				}
 				printDoc.Print ();
+				printDoc.Dispose ();
 			}
+			printDlg.Dispose ();
 			printDlg = null;
 		}
 
@@ -422,6 +424,11 @@ namespace XmlValidator.Controls
 					}
 				}
 				sbDoc.Append (sTextToFormat.Substring (iTagStartPosition, iTagEndPosition - iTagStartPosition + 1));
+				// Text between this tag and the next one (mixed content)
+				int iTextEndPosition = (iStartPosition < 0) ? sTextToFormat.Length : iStartPosition;
+				if (iTextEndPosition > iTagEndPosition + 1) {
+					sbDoc.Append (sTextToFormat.Substring (iTagEndPosition + 1, iTextEndPosition - iTagEndPosition - 1).Trim ());
+				}
 				sbDoc.Append (newLine);
 			}
 
@@ -478,6 +485,7 @@ namespace XmlValidator.Controls
 					m_txtDocument.SelectionLength = searchFilters.TextToFind.Length;
 				} else if (initPosition > -1 && searchFilters.ActionType != SearchActionType.eReplaceAll) {
 					this.FindReplaceText (searchFilters); //If not found from current position, try from begining of text (first time only)
+					return; // that search also replaced what it found
 				}
 
 				if (m_iLastFindPosition >= 0) {
@@ -579,7 +587,7 @@ namespace XmlValidator.Controls
 				if (this.IsComment (text.Substring (iStartFind, iEndPosition - iStartFind + 1)))
 				{
 					endPosition = text.IndexOf ("-->", iStartFind + 1) + 2;
-					if (endPosition < 0)
+					if (endPosition < 2) // "-->" not found
 					{
 						endPosition = iEndPosition;
 					}

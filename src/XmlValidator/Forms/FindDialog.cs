@@ -17,10 +17,10 @@ namespace XmlValidator.Forms
         #region Attributes
 
         /// <summary>
-        /// Starts as eFind, the enum's zero value, and keeps the last choice between showings until
-        /// another button sets it.
+        /// Starts as eCancel, so a dialog closed from its title bar runs nothing, and keeps the last
+        /// choice between showings until another button sets it.
         /// </summary>
-        private SearchActionType meActionType;
+        private SearchActionType meActionType = SearchActionType.eCancel;
 
         private TextBox mTextToFind;
         private TextBox mTextToReplace;

@@ -514,6 +514,12 @@ namespace XmlValidator.Forms
 			        {
                         this.EnableFileSystemWatchers = false;
                         ((DocumentPanel)m_tabCtrl.SelectedTab.Controls[0]).SaveDocument(sFileDlg.FileName);
+                        FileSystemWatcher watcher = new FileSystemWatcher[] { xmlFileWatcher, xsdFileWatcher, xslFileWatcher, null }[m_tabCtrl.SelectedIndex];
+                        if (watcher != null)
+                        {
+                            watcher.Path = Path.GetDirectoryName(sFileDlg.FileName);
+                            watcher.Filter = Path.GetFileName(sFileDlg.FileName);
+                        }
                         this.EnableFileSystemWatchers = true;
                         UpdateToolbarButtons();
 			        }
@@ -853,10 +859,10 @@ namespace XmlValidator.Forms
                 if (asSplat.Length == 2)
                 {
                     sExceptionMessage = asSplat[0].Trim();
-                    string sRow = sExceptionMessage.Substring(sExceptionMessage.IndexOf(' ')).Trim();
+                    string sRow = sExceptionMessage.Substring(sExceptionMessage.IndexOf(' ') + 1).Trim();
 
                     sExceptionMessage = asSplat[1].Trim();
-                    string sCol = sExceptionMessage.Substring(sExceptionMessage.IndexOf(' ')).Trim();
+                    string sCol = sExceptionMessage.Substring(sExceptionMessage.IndexOf(' ') + 1).Trim();
 
                     int iRow = 0;
                     int iCol = 0;

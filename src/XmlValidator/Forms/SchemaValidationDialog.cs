@@ -218,7 +218,7 @@ namespace XmlValidator.Forms
                     lXsdDocument.Load( lsXsdDocPath );
 
                     // Find out import elements inside xsd document
-                    XmlNodeList lImportsList = lXsdDocument.GetElementsByTagName( "xs:import" );
+                    XmlNodeList lImportsList = lXsdDocument.GetElementsByTagName( "import", XmlSchema.Namespace );
 
                     lXsdDocument = null;
 
@@ -265,6 +265,10 @@ namespace XmlValidator.Forms
                                     lsbSchemaPath.Append( Path.Combine( sLibraryPath, lsSchemaFolderLocation ) );
                                 }
                             }
+                            else
+                            {
+                                lsbSchemaPath.Append( lsSchemaFolderLocation );
+                            }
                             lReaderSettings.Schemas.Add( null, lsbSchemaPath.ToString() );
                             lsbSchemaPath = null;
                         }
@@ -309,14 +313,13 @@ namespace XmlValidator.Forms
                             {
 
                                 // For each imported namespace, the schema with that target
-                                // namespace becomes the import. Every other schema is assigned as
-                                // main in turn, so the last non-matching one in iteration order
-                                // wins.
+                                // namespace becomes the import. The schema whose namespace is
+                                // none of the imported ones is the main one.
                                 if ( lXmlSchema.TargetNamespace == lsNamespace )
                                 {
                                     lImportedXmlSchema = lXmlSchema;
                                 }
-                                else
+                                else if ( !lListNamespaces.Contains( lXmlSchema.TargetNamespace ) )
                                 {
                                     lMainXmlSchema = lXmlSchema;
                                 }
@@ -328,7 +331,9 @@ namespace XmlValidator.Forms
                             lImport.Namespace = lsNamespace;
                             lImport.Schema = lImportedXmlSchema;
 
-                            lMainXmlSchema.TargetNamespace = null;
+                            // Reprocess refuses an empty targetNamespace; the main schema's own namespace stays
+                            if ( string.IsNullOrEmpty( lMainXmlSchema.TargetNamespace ) )
+                                lMainXmlSchema.TargetNamespace = null;
                             lMainXmlSchema.Includes.Add( lImport );
 
                         }
