@@ -426,6 +426,20 @@ public class XmlValidatorTests
 // gone, Mono's file system watchers at times report nothing at all, not even a new watcher's.
 public class WatcherTests
 {
+    // Another program writes <root><element/></root> into the watched file a second after it was
+    // opened or saved; the reload question is answered yes. Returns the first question asked.
+    static string Rewrite(MainForm form, string file, string element)
+    {
+        System.Threading.Thread.Sleep(1000);
+        return Ui.Modal(() =>
+        {
+            File.WriteAllText(file, "<root><" + element + "/></root>");
+            XmlValidatorTests.WaitFor(() => XmlValidatorTests.Panel(form, 0).DocumentContent.Contains("<" + element + "/>"));
+        }, Ui.Press(DialogResult.Yes)).FirstOrDefault();
+    }
+
+    const string Question = "The file content was changed. Do you want to reload the document?";
+
     [Fact]
     public void X18_FileChangedOrDeletedByAnotherProgram()
     {
@@ -433,13 +447,7 @@ public class WatcherTests
         using (var form = XmlValidatorTests.Show(new MainForm(new[] { xml })))
         {
             Ui.Call(form, "OnActivated", EventArgs.Empty);
-            System.Threading.Thread.Sleep(1000);
-            var question = Ui.Modal(() =>
-            {
-                File.WriteAllText(xml, "<root><changed/></root>");
-                XmlValidatorTests.WaitFor(() => XmlValidatorTests.Panel(form, 0).DocumentContent.Contains("changed"));
-            }, Ui.Press(DialogResult.Yes));
-            Assert.Equal("The file content was changed. Do you want to reload the document?", question.First());
+            Assert.Equal(Question, Rewrite(form, xml, "changed"));
             Assert.Contains("<changed/>", XmlValidatorTests.Panel(form, 0).DocumentContent);
 
             var warning = Ui.Modal(() =>
@@ -451,25 +459,13 @@ public class WatcherTests
 
             var other = Ui.TempFile("watched/other.xml", XmlValidatorTests.Xml);
             Ui.Call(form, "OpenFileDocument", other);
-            System.Threading.Thread.Sleep(1000);
-            question = Ui.Modal(() =>
-            {
-                File.WriteAllText(other, "<root><again/></root>");
-                XmlValidatorTests.WaitFor(() => XmlValidatorTests.Panel(form, 0).DocumentContent.Contains("again"));
-            }, Ui.Press(DialogResult.Yes));
-            Assert.Equal("The file content was changed. Do you want to reload the document?", question.First());
+            Assert.Equal(Question, Rewrite(form, other, "again"));
 
             // Saved as another file: that file is watched
             var saved = Path.Combine(Path.GetDirectoryName(other), "saved.xml");
             File.Delete(saved);
             Ui.Modal(XmlValidatorTests.Item(form, "saveas").PerformClick, Ui.File(saved));
-            System.Threading.Thread.Sleep(1000);
-            question = Ui.Modal(() =>
-            {
-                File.WriteAllText(saved, "<root><saved/></root>");
-                XmlValidatorTests.WaitFor(() => XmlValidatorTests.Panel(form, 0).DocumentContent.Contains("<saved/>"));
-            }, Ui.Press(DialogResult.Yes));
-            Assert.Equal("The file content was changed. Do you want to reload the document?", question.First());
+            Assert.Equal(Question, Rewrite(form, saved, "saved"));
         }
     }
 }
