@@ -464,7 +464,10 @@ public class WatcherTests
             // Saved as another file: that file is watched
             var saved = Path.Combine(Path.GetDirectoryName(other), "saved.xml");
             File.Delete(saved);
-            Ui.Modal(XmlValidatorTests.Item(form, "saveas").PerformClick, Ui.File(saved));
+            // The toolbar's button: when one write raises two questions, the second is answered while
+            // the first is still open, and the File menu's items keep the disabled state of that moment
+            var saveAs = Ui.All(form).OfType<DocumentToolbar>().Single().Items.Cast<ToolStripItem>().First(i => (string)i.Tag == "saveas");
+            Ui.Modal(saveAs.PerformClick, Ui.File(saved));
             Assert.Equal(Question, Rewrite(form, saved, "saved"));
         }
     }
