@@ -216,8 +216,8 @@ namespace XmlValidator.Forms
 			m_tabCtrl.TabPages.Add(new DocumentTabPage("Xsl result",     "xml", true,  Color.White,     (int)eDocumentTabs.eXslResult));			
 
 			m_tabCtrl.TabPages.Add(ACTION_BROWSER);
-			TabPage parent = m_tabCtrl.TabPages[4];
-		    parent.ImageIndex = 4;
+			TabPage parent = m_tabCtrl.TabPages[(int)eDocumentTabs.eBrowser];
+		    parent.ImageIndex = (int)eDocumentTabs.eBrowser;
 
 			m_webBrowser = new WebBrowser();
 			m_webBrowser.Dock      = DockStyle.Fill;
@@ -260,8 +260,8 @@ namespace XmlValidator.Forms
 
 			panel.Dock      = DockStyle.Fill;
 			panel.AutoSize  = true;
-			panel.Controls.Add((Control)m_docToolbar);
-            panel.Controls.Add((Control)parentPanel);
+			panel.Controls.Add(m_docToolbar);
+            panel.Controls.Add(parentPanel);
 
 			RowStyle style = new RowStyle(SizeType.AutoSize);
 			panel.RowStyles.Add(style);
@@ -435,7 +435,7 @@ namespace XmlValidator.Forms
 		{
 			char key = args.KeyChar;
 			//press ESC
-			if(key == 27)
+			if(key == (char)Keys.Escape)
 			{
 				if(MessageBox.Show("Do you want to exit from the application?", Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 				{
@@ -562,7 +562,7 @@ namespace XmlValidator.Forms
 
 				//generate schema
                 case ACTION_GENERATEXSD:
-                    sXmlFileResult = ((DocumentPanel)m_tabCtrl.TabPages[0].Controls[0]).DocumentContent;
+                    sXmlFileResult = ((DocumentPanel)m_tabCtrl.TabPages[(int)eDocumentTabs.eXml].Controls[0]).DocumentContent;
                     try
                     {
                         sXsdFileResult = this.BuildXsdSchema(sXmlFileResult);
@@ -572,27 +572,27 @@ namespace XmlValidator.Forms
                         this.ShowMessage(ex.Message, eMessageType.eErrorMessage);
                         break;
                     }
-                    TabPage page = m_tabCtrl.TabPages[1];
+                    TabPage page = m_tabCtrl.TabPages[(int)eDocumentTabs.eXsd];
                     ((DocumentPanel)page.Controls[0]).DocumentContent = sXsdFileResult;
                     m_tabCtrl.SelectedTab = page;
                     break;
 
 				//apply schema
                 case ACTION_APPLYXSD:
-                    sXmlFileResult = ((DocumentPanel)m_tabCtrl.TabPages[0].Controls[0]).DocumentContent;
-                    sXsdFileResult = ((DocumentPanel)m_tabCtrl.TabPages[1].Controls[0]).DocumentContent;
+                    sXmlFileResult = ((DocumentPanel)m_tabCtrl.TabPages[(int)eDocumentTabs.eXml].Controls[0]).DocumentContent;
+                    sXsdFileResult = ((DocumentPanel)m_tabCtrl.TabPages[(int)eDocumentTabs.eXsd].Controls[0]).DocumentContent;
                     this.ApplyXsd2Xml(sXmlFileResult, sXsdFileResult);
                     break;
 
 				//apply stylesheet
                 case ACTION_APPLYXSL:
-                    sXmlFileResult = ((DocumentPanel)m_tabCtrl.TabPages[0].Controls[0]).DocumentContent;
-                    sXslFileResult = ((DocumentPanel)m_tabCtrl.TabPages[2].Controls[0]).DocumentContent;
+                    sXmlFileResult = ((DocumentPanel)m_tabCtrl.TabPages[(int)eDocumentTabs.eXml].Controls[0]).DocumentContent;
+                    sXslFileResult = ((DocumentPanel)m_tabCtrl.TabPages[(int)eDocumentTabs.eXsl].Controls[0]).DocumentContent;
 
 			        string out_xslResult =  this.ApplyXsl2Xml(sXmlFileResult, sXslFileResult);
                     if (!string.IsNullOrEmpty(out_xslResult))
                     {
-                        resulTab = m_tabCtrl.TabPages[3];
+                        resulTab = m_tabCtrl.TabPages[(int)eDocumentTabs.eXslResult];
                         ((DocumentPanel)resulTab.Controls[0]).DocumentContent = out_xslResult;
                         m_tabCtrl.SelectedTab = resulTab;
                     }
@@ -628,7 +628,7 @@ namespace XmlValidator.Forms
 				//open help
                 case ACTION_HELP:
         			m_webBrowser.Navigate("file://" + Path.Combine(Program.ExecutablePath, "Help.html"));
-        			m_tabCtrl.SelectedTab = m_tabCtrl.TabPages[4];
+        			m_tabCtrl.SelectedTab = m_tabCtrl.TabPages[(int)eDocumentTabs.eBrowser];
                     break;
 
 				//about
@@ -662,7 +662,7 @@ namespace XmlValidator.Forms
             browser.Navigate("file://" + tmpFile);
             if (bSwitchTab)
             {
-                m_tabCtrl.SelectedTab = m_tabCtrl.TabPages[4];
+                m_tabCtrl.SelectedTab = m_tabCtrl.TabPages[(int)eDocumentTabs.eBrowser];
             }
 		}
 		
@@ -738,10 +738,10 @@ namespace XmlValidator.Forms
             // launch the verification dialog
             SchemaValidationDialog sDlg = new SchemaValidationDialog();
             string currentDir = string.Empty;
-            string sFile = ((DocumentPanel)m_tabCtrl.TabPages[1].Controls[0]).FileName;
+            string sFile = ((DocumentPanel)m_tabCtrl.TabPages[(int)eDocumentTabs.eXsd].Controls[0]).FileName;
 
             if (string.IsNullOrEmpty(sFile))
-                 sFile = ((DocumentPanel)m_tabCtrl.TabPages[0].Controls[0]).FileName;
+                 sFile = ((DocumentPanel)m_tabCtrl.TabPages[(int)eDocumentTabs.eXml].Controls[0]).FileName;
 
             if (!string.IsNullOrEmpty(sFile))
             {
@@ -805,28 +805,28 @@ namespace XmlValidator.Forms
 					switch(sToolName)
 					{
 						case ACTION_OPEN:
-							item.Enabled = ((nSelectedTab == 0) || (nSelectedTab == 1) || (nSelectedTab == 2));
+							item.Enabled = ((nSelectedTab == (int)eDocumentTabs.eXml) || (nSelectedTab == (int)eDocumentTabs.eXsd) || (nSelectedTab == (int)eDocumentTabs.eXsl));
 							m_subMnuFileOpen.Enabled = item.Enabled;
 							break;
 						case ACTION_SAVE:
-							item.Enabled = ((nSelectedTab == 0) || (nSelectedTab == 1) || (nSelectedTab == 2)) && 
+							item.Enabled = ((nSelectedTab == (int)eDocumentTabs.eXml) || (nSelectedTab == (int)eDocumentTabs.eXsd) || (nSelectedTab == (int)eDocumentTabs.eXsl)) && 
 												((DocumentPanel)m_tabCtrl.SelectedTab.Controls[0]).AllowSaveDocument;
 							m_subMnuFileSave.Enabled = item.Enabled;
 							break;
 						case ACTION_SAVEAS:
-							item.Enabled = !(nSelectedTab == 4);
+							item.Enabled = !(nSelectedTab == (int)eDocumentTabs.eBrowser);
 							m_subMnuFileSaveAs.Enabled = item.Enabled;
 							break;
 						case ACTION_FIND:
-							item.Enabled = ((nSelectedTab == 0) || (nSelectedTab == 1) || (nSelectedTab == 2) || (nSelectedTab == 3));
+							item.Enabled = ((nSelectedTab == (int)eDocumentTabs.eXml) || (nSelectedTab == (int)eDocumentTabs.eXsd) || (nSelectedTab == (int)eDocumentTabs.eXsl) || (nSelectedTab == (int)eDocumentTabs.eXslResult));
 							m_subMnuEditFind.Enabled = item.Enabled;
 							break;
 						case ACTION_BROWSER:
-							item.Enabled = ((nSelectedTab == 0) || (nSelectedTab == 1) || (nSelectedTab == 2) || (nSelectedTab == 3));
+							item.Enabled = ((nSelectedTab == (int)eDocumentTabs.eXml) || (nSelectedTab == (int)eDocumentTabs.eXsd) || (nSelectedTab == (int)eDocumentTabs.eXsl) || (nSelectedTab == (int)eDocumentTabs.eXslResult));
 							m_subMnuDocumentsBrowser.Enabled = item.Enabled;
 							break;
 						case ACTION_CHECK:
-							item.Enabled = ((nSelectedTab == 0) || (nSelectedTab == 1) || (nSelectedTab == 2) || (nSelectedTab == 3));
+							item.Enabled = ((nSelectedTab == (int)eDocumentTabs.eXml) || (nSelectedTab == (int)eDocumentTabs.eXsd) || (nSelectedTab == (int)eDocumentTabs.eXsl) || (nSelectedTab == (int)eDocumentTabs.eXslResult));
 							m_subMnuDocumentsCheck.Enabled = item.Enabled;
 							break;
 						case ACTION_APPLYXSD:
@@ -834,7 +834,7 @@ namespace XmlValidator.Forms
 						case ACTION_APPLYXSL:
 							break;
 						case ACTION_REFRESH:
-							item.Enabled = ((nSelectedTab == 0) || (nSelectedTab == 1) || (nSelectedTab == 2));
+							item.Enabled = ((nSelectedTab == (int)eDocumentTabs.eXml) || (nSelectedTab == (int)eDocumentTabs.eXsd) || (nSelectedTab == (int)eDocumentTabs.eXsl));
 							m_subMnuDocumentsRefresh.Enabled = item.Enabled;
 							break;
 					}
@@ -910,7 +910,7 @@ namespace XmlValidator.Forms
                     switch (orgFileInfo.Extension.ToLower())
                     {
                         case ".xml":
-                            docPanelPage = m_tabCtrl.TabPages[0];
+                            docPanelPage = m_tabCtrl.TabPages[(int)eDocumentTabs.eXml];
                             docPanel = (DocumentPanel)docPanelPage.Controls[0];
 
                             xmlFileWatcher.EnableRaisingEvents = false;
@@ -919,7 +919,7 @@ namespace XmlValidator.Forms
                             xmlFileWatcher.EnableRaisingEvents = true;
                             break;
                         case ".xsd":
-                            docPanelPage = m_tabCtrl.TabPages[1];
+                            docPanelPage = m_tabCtrl.TabPages[(int)eDocumentTabs.eXsd];
                             docPanel = (DocumentPanel)docPanelPage.Controls[0];
 
                             xsdFileWatcher.EnableRaisingEvents = false;
@@ -928,7 +928,7 @@ namespace XmlValidator.Forms
                             xsdFileWatcher.EnableRaisingEvents = true;
                             break;
                         case ".xsl":
-                            docPanelPage = m_tabCtrl.TabPages[2];
+                            docPanelPage = m_tabCtrl.TabPages[(int)eDocumentTabs.eXsl];
                             docPanel = (DocumentPanel)docPanelPage.Controls[0];
 
                             xslFileWatcher.EnableRaisingEvents = false;
