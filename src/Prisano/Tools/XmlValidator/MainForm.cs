@@ -293,8 +293,7 @@ namespace Prisano.Tools.XmlValidator
                     Cursor.Current = Cursors.WaitCursor;
 
                     // No parser context for the document
-                    XmlReader validatingRdr = new XmlValidatingReader(inputXmlTextBox.Text, XmlNodeType.Document, null);
-                    XmlValidatingReader vReader = (XmlValidatingReader)validatingRdr;
+                    XmlValidatingReader vReader = new XmlValidatingReader(inputXmlTextBox.Text, XmlNodeType.Document, null);
 
                     vReader.ValidationType = ValidationType.Schema;
 
