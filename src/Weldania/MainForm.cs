@@ -38,9 +38,6 @@ namespace Weldania
 		{
 			isValid=true;
 			ErrorMessage = "";
-			System.Xml.Schema.XmlSchemaCollection xsc = 
-				new System.Xml.Schema.XmlSchemaCollection();
-		
 			xr = new XmlTextReader(strXMLDoc);
 
 			XmlValidatingReader xrv = 
@@ -246,12 +243,8 @@ namespace Weldania
       {
          base.OnPaint(e);
          Graphics g = e.Graphics;
-         Font myFont = new Font("Verdana", 20);
-         SolidBrush brush = new SolidBrush(Color.Tomato);
          Pen myPen = new Pen(Color.Black, 2);
 	 g.DrawLine(myPen,10,75,575,75);
-         myFont.Dispose();
-         brush.Dispose();
          myPen.Dispose();
       }
 
