@@ -63,7 +63,7 @@ namespace Altetro
 
                 int h = 20; if (lbPoruka.Text.IndexOf("\n") > -1) h += 20;
                 if ( w > 150 )
-                {   if (w > 800) { mw = 800; h = 20 + (int)Math.Floor((decimal)w / (decimal)800) * 20; }
+                {   if (w > 800) { mw = 800; h = 20 + (int)Math.Floor((decimal)w / 800) * 20; }
                     else mw = w;
                 }
                 int ws = Screen.PrimaryScreen.Bounds.Width;
